@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class DestroyHandler : MonoBehaviour
+{
+    public void DestroyMe()
+    {
+        Destroy(this.gameObject);
+    }
+}
