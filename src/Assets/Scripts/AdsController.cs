@@ -43,7 +43,7 @@ public class AdsController
 
     public static void ShowNonRewardedAd()
     {
-        ShowAd(AD_REWARDED, ShowNonRewardedAdFinished);
+        ShowAd(AD_NON_REWARDED, ShowNonRewardedAdFinished);
     }
 
     private static void ShowAd(string placementId, ShowAdFinishCallback callback)

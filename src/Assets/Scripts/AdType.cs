@@ -1,0 +1,5 @@
+public enum AdType
+{
+    NON_REWARDED_AD,
+    REWARDED_AD
+}
