@@ -6,7 +6,7 @@ using UnityEngine.UI;
 
 public static class GameScene
 {
-    private static readonly string[] BAR_NAMES = { "BarBrick1", "BarRocks2", "BarGrass1", "BarDirt1", "BarBark1", "BarBark2", "BarGlass1Movable", "BarMetal1aMovable", "BarDirt4", "BarGrass2" };
+    public static readonly string[] BAR_NAMES = { "BarBrick1", "BarRocks2", "BarGrass1", "BarDirt1", "BarBark1", "BarBark2", "BarGlass1Movable", "BarMetal1aMovable", "BarDirt4", "BarGrass2" };
 
     public static void Load()
     {

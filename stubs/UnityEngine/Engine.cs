@@ -132,6 +132,13 @@ namespace UnityEngine
         {
             foreach (var behaviour in target.GetComponents<MonoBehaviour>())
             {
+                // As in Unity, a script gets its Start before any other message.
+                if (!behaviour.started)
+                {
+                    behaviour.started = true;
+                    Call(behaviour, "Start");
+                }
+
                 Call(behaviour, method, argument);
             }
         }
