@@ -24,6 +24,7 @@ public static class Program
         Console.WriteLine("Commands: start, continue, ad, pause, resume, exit, reset, escape, background, climb S, wait S, hit NAME, show");
         var host = new GameHost();
         GameScene.Load();
+        host.RunFrame();
         var clock = Stopwatch.StartNew();
         long frames = 0;
         while (!Engine.QuitRequested)
