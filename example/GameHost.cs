@@ -8,6 +8,7 @@ using UnityEngine.UI;
 public class GameHost
 {
     private const int FRAMES_PER_SECOND = 60;
+    private const string PAUSE_PANEL = "PausePanel(Clone)";
 
     private int framesLeft;
     private bool climbing;
@@ -48,8 +49,8 @@ public class GameHost
             case "ad": Press("btnAd", () => GameController.OnShowRewardedAd()); break;
             case "reset": Press("btnReset", () => GameController.ResetGame()); break;
             case "pause": Press("GameCanvas", () => GameController.Pause()); break;
-            case "resume": Press("PausePanel(Clone)", () => GameObject.Find("PausePanel(Clone)").GetComponent<PausePanelHandler>().Resume()); break;
-            case "exit": Press("PausePanel(Clone)", () => GameObject.Find("PausePanel(Clone)").GetComponent<PausePanelHandler>().ExitGame()); break;
+            case "resume": Press(PAUSE_PANEL, () => GameObject.Find(PAUSE_PANEL).GetComponent<PausePanelHandler>().Resume()); break;
+            case "exit": Press(PAUSE_PANEL, () => GameObject.Find(PAUSE_PANEL).GetComponent<PausePanelHandler>().ExitGame()); break;
             case "escape": Engine.PressKey(KeyCode.Escape); break;
             case "background": GameController.OnApplicationPause(true); break;
             case "climb": RunFor(argument, true); break;
@@ -117,7 +118,7 @@ public class GameHost
             Console.WriteLine("text " + text.name + ": " + text.text.Replace("\r\n", " "));
         }
 
-        var shown = new[] { "PreGameUI", "btnContinue", "btnReset", "MiddlePanel", "PausePanel(Clone)" }.Where(n => GameObject.Find(n) != null);
+        var shown = new[] { "PreGameUI", "btnContinue", "btnReset", "MiddlePanel", PAUSE_PANEL }.Where(n => GameObject.Find(n) != null);
         Console.WriteLine("showing: " + string.Join(", ", shown));
         Console.WriteLine(string.Format("bars {0}, eatables {1}, chests {2}, fireworks {3}",
             objects.Count(o => o.GetComponent<BarScript>() != null), objects.Count(o => o.GetComponent<Eatable>() != null),

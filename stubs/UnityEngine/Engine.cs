@@ -49,11 +49,7 @@ namespace UnityEngine
         {
             LoadRequestedScene();
             var behaviours = objects.Where(o => o.activeInHierarchy).SelectMany(o => o.GetComponents<MonoBehaviour>()).ToList();
-            foreach (var behaviour in behaviours.Where(b => !b.started))
-            {
-                behaviour.started = true;
-                Call(behaviour, "Start");
-            }
+            behaviours.ForEach(StartOnce);
 
             if (Time.timeScale > 0)
             {
@@ -132,14 +128,18 @@ namespace UnityEngine
         {
             foreach (var behaviour in target.GetComponents<MonoBehaviour>())
             {
-                // As in Unity, a script gets its Start before any other message.
-                if (!behaviour.started)
-                {
-                    behaviour.started = true;
-                    Call(behaviour, "Start");
-                }
-
+                StartOnce(behaviour);
                 Call(behaviour, method, argument);
+            }
+        }
+
+        // As in Unity, a script gets its Start once, before any other message.
+        private static void StartOnce(MonoBehaviour behaviour)
+        {
+            if (!behaviour.started)
+            {
+                behaviour.started = true;
+                Call(behaviour, "Start");
             }
         }
 
