@@ -1,6 +1,7 @@
 // Does the engine's part: builds the scene that the game's scripts look up by name and tag, as the Unity scene holds it.
 using System.Linq;
 using UnityEngine;
+using UnityEngine.Monetization;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
@@ -8,8 +9,12 @@ public static class GameScene
 {
     public static readonly string[] BAR_NAMES = { "BarBrick1", "BarRocks2", "BarGrass1", "BarDirt1", "BarBark1", "BarBark2", "BarGlass1Movable", "BarMetal1aMovable", "BarDirt4", "BarGrass2" };
 
+    // The ad placements set up for the game on the ad service.
+    public static readonly string[] AD_PLACEMENTS = { "rewardedad", "nonrewardedad" };
+
     public static void Load()
     {
+        Monetization.Placements.UnionWith(AD_PLACEMENTS);
         Engine.RegisterScene(0, Build);
         SceneManager.LoadScene(0);
     }

@@ -17,7 +17,7 @@ public class AdTests : GameTest
     [Fact]
     public void NoAdReadyAsksToTryAgain()
     {
-        Monetization.AdsAvailable = false;
+        Monetization.Placements.Remove("rewardedad");
         Run("ad");
         Assert.Equal("Unable to load ad.\r\nPlease try again.", MiddleText);
         Assert.DoesNotContain("placement", Output.ToString());

@@ -12,10 +12,11 @@ public class BarTests : GameTest
         Assert.Same(barsPrefabs.GetBar("BarDirt1"), barsPrefabs.GetBarAtIdx(13));
         var bar = BarScript.InstantiateWithRandomTextureScale(barsPrefabs.GetBar("BarDirt1"), 0.3f, 0.3f);
         bar.transform.localScale = new Vector3(3, 0.25f, 0.25f);
+        bar.GetComponent<Renderer>().material.mainTexture = new Texture2D(2, 3);
         Host.RunFrame();
 
         var tiling = bar.GetComponent<Renderer>().material.GetTextureScale("_MainTex");
-        Assert.Equal(12 * 0.3f, tiling.x, 4);
+        Assert.Equal(12 / (2f / 3) * 0.3f, tiling.x, 4);
         Assert.Equal(0.3f, tiling.y, 4);
     }
 

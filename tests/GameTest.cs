@@ -3,7 +3,6 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
-using UnityEngine.Monetization;
 using UnityEngine.UI;
 using Xunit;
 
@@ -23,7 +22,6 @@ public abstract class GameTest : IDisposable
         SetStatic("gamesTillAddIsShown", 3);
         SetStatic("startGameAfterSceneLoad", false);
         Time.timeScale = 1;
-        Monetization.AdsAvailable = true;
         Engine.QuitRequested = false;
         LoadScene();
     }

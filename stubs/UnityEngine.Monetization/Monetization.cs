@@ -1,21 +1,23 @@
-// Stand-in for Unity Ads' UnityEngine.Monetization (an ad service, not rebuilt): ready once initialised
-// with the game's id, unless a test turns AdsAvailable off.
+// Stand-in for Unity Ads' UnityEngine.Monetization (an ad service, not rebuilt): once initialised, a placement
+// is ready if the host set it up in Placements.
+using System.Collections.Generic;
+
 namespace UnityEngine.Monetization
 {
     public static class Monetization
     {
         private static string initializedGameId;
 
-        public static bool AdsAvailable { get; set; } = true;
+        public static readonly HashSet<string> Placements = new HashSet<string>();
 
         public static void Initialize(string gameId, bool testMode)
         {
             initializedGameId = gameId;
         }
 
-        public static bool IsReady(string id)
+        public static bool IsReady(string placementId)
         {
-            return AdsAvailable && id != null && id == initializedGameId;
+            return initializedGameId != null && Placements.Contains(placementId);
         }
 
         public static PlacementContent GetPlacementContent(string placementId)

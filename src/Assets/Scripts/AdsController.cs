@@ -48,7 +48,7 @@ public class AdsController
 
     private static void ShowAd(string placementId, ShowAdFinishCallback callback)
     {
-        if (Monetization.IsReady(gameId))
+        if (Monetization.IsReady(placementId))
         {
             ShowAdPlacementContent ad = null;
             ad = Monetization.GetPlacementContent(placementId) as ShowAdPlacementContent;
@@ -81,9 +81,9 @@ public class AdsController
         RestoreSceneAfterAd();
     }
 
-    public static bool IdAdReady()
+    public static bool IdAdReady(AdType adType)
     {
-        return Monetization.IsReady(gameId);
+        return Monetization.IsReady(adType == AdType.REWARDED_AD ? AD_REWARDED : AD_NON_REWARDED);
     }
 
     private static void PrepareSceneForAd()

@@ -81,7 +81,7 @@ public class BarScript : MonoBehaviour
     {
         var scale = this.transform.localScale;
         var texture = renderer.material.mainTexture;
-        var ratio = texture.width / texture.height;
+        var ratio = (float)texture.width / texture.height;
 
         //Calculate ratio of bar width/length. Ratio = 2 => the bar is 2 times longer than it is wide
         var barRatio = scale.x / scale.y;

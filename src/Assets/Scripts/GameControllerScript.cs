@@ -84,7 +84,7 @@ public class GameControllerScript : MonoBehaviour
 
     private void ShowNonRewardedAd()
     {
-        if(AdsController.IdAdReady())
+        if(AdsController.IdAdReady(AdType.NON_REWARDED_AD))
         {
             gamesTillAddIsShown = AD_FREQUENCY;
             AdsController.ShowNonRewardedAd();
@@ -93,7 +93,7 @@ public class GameControllerScript : MonoBehaviour
 
     public void OnShowRewardedAd()
     {
-        if (AdsController.IdAdReady())
+        if (AdsController.IdAdReady(AdType.REWARDED_AD))
         {
             gamesTillAddIsShown = AD_FREQUENCY;
             AdsController.ShowRewardedAd();
