@@ -19,7 +19,7 @@ public abstract class GameTest : IDisposable
     {
         Console.SetOut(Output);
         PlayerPrefs.DeleteAll();
-        SetStatic("gamesTillAddIsShown", 3);
+        SetStatic("gamesTillAdIsShown", 3);
         SetStatic("startGameAfterSceneLoad", false);
         Time.timeScale = 1;
         Engine.QuitRequested = false;

@@ -81,7 +81,7 @@ public class AdsController
         RestoreSceneAfterAd();
     }
 
-    public static bool IdAdReady(AdType adType)
+    public static bool IsAdReady(AdType adType)
     {
         return Monetization.IsReady(adType == AdType.REWARDED_AD ? AD_REWARDED : AD_NON_REWARDED);
     }

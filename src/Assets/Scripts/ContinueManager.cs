@@ -7,7 +7,7 @@ public class ContinueManager
 {
     #region "Statics"
 
-    private const string CONTONUE_TOKENS_KEY = "CONTINUE_TOKENS";
+    private const string CONTINUE_TOKENS_KEY = "CONTINUE_TOKENS";
 
     #endregion
 
@@ -41,7 +41,7 @@ public class ContinueManager
     private void SetContinueTokens(int tokens)
     {
         continueTokens = tokens;
-        PlayerPrefs.SetInt(CONTONUE_TOKENS_KEY, tokens);
+        PlayerPrefs.SetInt(CONTINUE_TOKENS_KEY, tokens);
         RefreshContinueText();
     }
 
@@ -56,14 +56,14 @@ public class ContinueManager
 
     public static void AddContinueTokenStatic()
     {
-        var tokens = PlayerPrefs.GetInt(CONTONUE_TOKENS_KEY);
+        var tokens = PlayerPrefs.GetInt(CONTINUE_TOKENS_KEY);
         tokens++;
-        PlayerPrefs.SetInt(CONTONUE_TOKENS_KEY, tokens);
+        PlayerPrefs.SetInt(CONTINUE_TOKENS_KEY, tokens);
     }
 
     internal void Refresh()
     {
-        continueTokens = PlayerPrefs.GetInt(CONTONUE_TOKENS_KEY);
+        continueTokens = PlayerPrefs.GetInt(CONTINUE_TOKENS_KEY);
         RefreshContinueText();
     }
 }

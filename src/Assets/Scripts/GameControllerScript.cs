@@ -37,13 +37,13 @@ public class GameControllerScript : MonoBehaviour
     private Camera camera;
     private float timeElapsed;
     private ScreenBounds screenBounds;
-    private const float DELAY_AFTER_LOOSING = 8f;
+    private const float DELAY_AFTER_LOSING = 8f;
     private GameObject player;
     private bool lost;
     private int barsCreated;
     private bool finalLevelPassed;
     private bool gameWon;
-    private static int gamesTillAddIsShown = 3;
+    private static int gamesTillAdIsShown = 3;
     private const int AD_FREQUENCY = 4;
     private const int AD_FIRST_GAMES = 3;
     private PreGameController preGameController;
@@ -51,7 +51,7 @@ public class GameControllerScript : MonoBehaviour
     private static bool startGameAfterSceneLoad;
     private bool pause;
     private GameObject gameCanvas;
-    private float remainingDelayAfterLoosing = float.MaxValue;
+    private float remainingDelayAfterLosing = float.MaxValue;
     private bool isFirstGameAfterSceneLoad = true;
 
     private static AdsController ads = new AdsController();
@@ -84,18 +84,18 @@ public class GameControllerScript : MonoBehaviour
 
     private void ShowNonRewardedAd()
     {
-        if(AdsController.IdAdReady(AdType.NON_REWARDED_AD))
+        if(AdsController.IsAdReady(AdType.NON_REWARDED_AD))
         {
-            gamesTillAddIsShown = AD_FREQUENCY;
+            gamesTillAdIsShown = AD_FREQUENCY;
             AdsController.ShowNonRewardedAd();
         }
     }
 
     public void OnShowRewardedAd()
     {
-        if (AdsController.IdAdReady(AdType.REWARDED_AD))
+        if (AdsController.IsAdReady(AdType.REWARDED_AD))
         {
-            gamesTillAddIsShown = AD_FREQUENCY;
+            gamesTillAdIsShown = AD_FREQUENCY;
             AdsController.ShowRewardedAd();
         }
         else
@@ -196,7 +196,7 @@ public class GameControllerScript : MonoBehaviour
     {
         var playerY = player.transform.position.y;
         var cameraY = camera.transform.position.y;
-        remainingDelayAfterLoosing -= Time.deltaTime;
+        remainingDelayAfterLosing -= Time.deltaTime;
 
         double lastSafeY = this.screenBounds.Bottom - (this.screenBounds.Top - this.screenBounds.Bottom) * 0.25;
 
@@ -210,7 +210,7 @@ public class GameControllerScript : MonoBehaviour
         {
             lost = true;
             MiddleTextController.SetText("Game Over!", 6f);
-            remainingDelayAfterLoosing = DELAY_AFTER_LOOSING;
+            remainingDelayAfterLosing = DELAY_AFTER_LOSING;
             scoreManager.SaveScore();
             RunEndGameEffects();
         }
@@ -240,11 +240,11 @@ public class GameControllerScript : MonoBehaviour
 
     private void EndGameHandler()
     {
-        if (lost && remainingDelayAfterLoosing <= 0 && !endGameHandled)
+        if (lost && remainingDelayAfterLosing <= 0 && !endGameHandled)
         {
             pauseScrolling = true;
             
-            if(gamesTillAddIsShown <= 0)
+            if(gamesTillAdIsShown <= 0)
             {
                 ShowNonRewardedAd();
             }
@@ -330,7 +330,7 @@ public class GameControllerScript : MonoBehaviour
         timeElapsed = 0f;
         pauseScrolling = false;
         endGameHandled = false;
-        gamesTillAddIsShown--;
+        gamesTillAdIsShown--;
         isFirstGameAfterSceneLoad = false;
         lost = false;
     }
@@ -344,7 +344,7 @@ public class GameControllerScript : MonoBehaviour
         }
 
         continueManager.RemoveContinueToken();
-        gamesTillAddIsShown++;
+        gamesTillAdIsShown++;
         player.transform.localPosition = new Vector3(-2, camera.transform.position.y + 10);
         StartGameCommon();
     }

@@ -25,8 +25,8 @@ public class MiddleTextController : MonoBehaviour
 
     public static void SetText(string text, float lifeSpanSec, bool showBackground = false)
     {
-        GameObject midleText = GameObject.Find("MiddleText");
-        MiddleTextController mtc = midleText.GetComponent<MiddleTextController>();
+        GameObject middleTextObject = GameObject.Find("MiddleText");
+        MiddleTextController mtc = middleTextObject.GetComponent<MiddleTextController>();
         mtc.SetTextInternal(text, lifeSpanSec, showBackground);
     }
 
