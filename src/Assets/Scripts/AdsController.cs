@@ -50,8 +50,7 @@ public class AdsController
     {
         if (Monetization.IsReady(placementId))
         {
-            ShowAdPlacementContent ad = null;
-            ad = Monetization.GetPlacementContent(placementId) as ShowAdPlacementContent;
+            var ad = Monetization.GetPlacementContent(placementId) as ShowAdPlacementContent;
 
             if (ad != null)
             {

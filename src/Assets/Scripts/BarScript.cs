@@ -88,7 +88,6 @@ public class BarScript : MonoBehaviour
 
         //Set tiling on texture so that there is no stretching and apply textureScale (the bigger the textureScale, the smaller the tiles)
         var x = barRatio / ratio;
-        var textureOffset = new Vector2(x, 1);
 
         SetTextureScale(renderer.material, new Vector2(x * textureScale, 1 * textureScale));
 

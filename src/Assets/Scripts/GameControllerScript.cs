@@ -43,7 +43,7 @@ public class GameControllerScript : MonoBehaviour
     private int barsCreated;
     private bool finalLevelPassed;
     private bool gameWon;
-    private static int gamesTillAdIsShown = 3;
+    private static int gamesTillAdIsShown = AD_FIRST_GAMES;
     private const int AD_FREQUENCY = 4;
     private const int AD_FIRST_GAMES = 3;
     private PreGameController preGameController;
@@ -278,21 +278,21 @@ public class GameControllerScript : MonoBehaviour
         var playerToScreenTopDif = this.screenBounds.Top - player.transform.position.y;
         var percentageDifference = playerToScreenTopDif / this.screenBounds.Height;
 
-        double x_1 = 0.1;
-        double x_2 = 0.2;
-        double x_3 = 0.3;
+        double fastScrollThreshold = 0.1;
+        double mediumScrollThreshold = 0.2;
+        double slowScrollThreshold = 0.3;
 
         var actualMoveSpeed = 0f;
 
-        if (percentageDifference <= x_1)
+        if (percentageDifference <= fastScrollThreshold)
         {
             actualMoveSpeed = 10;
         }
-        else if (percentageDifference <= x_2)
+        else if (percentageDifference <= mediumScrollThreshold)
         {
             actualMoveSpeed = 5;
         }
-        else if (percentageDifference <= x_3)
+        else if (percentageDifference <= slowScrollThreshold)
         {
             actualMoveSpeed = 2;
         }

@@ -56,11 +56,11 @@ namespace Assets.Scripts.LevelCreation
 
         private void GenerateInitBars(ScreenBounds screenBounds)
         {
-            float bottomScore = screenBounds.Bottom + 2f;
-            while (bottomScore <= screenBounds.Top + 5f)
+            float yOffset = screenBounds.Bottom + 2f;
+            while (yOffset <= screenBounds.Top + 5f)
             {
-                CreateBars(bottomScore, screenBounds);
-                bottomScore += cameraMoveDistanceToCreateBars;
+                CreateBars(yOffset, screenBounds);
+                yOffset += cameraMoveDistanceToCreateBars;
             }
         }
 
