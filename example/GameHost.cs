@@ -7,7 +7,7 @@ using UnityEngine.UI;
 
 public class GameHost
 {
-    private const int FRAMES_PER_SECOND = 60;
+    public const int FRAMES_PER_SECOND = 60;
     private const string PAUSE_PANEL = "PausePanel(Clone)";
 
     private int framesLeft;

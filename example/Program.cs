@@ -40,7 +40,7 @@ public static class Program
 
             host.RunFrame();
             frames++;
-            var ahead = frames * 1000 / 60 - clock.ElapsedMilliseconds;
+            var ahead = frames * 1000 / GameHost.FRAMES_PER_SECOND - clock.ElapsedMilliseconds;
             if (ahead > 0)
             {
                 Thread.Sleep((int)ahead);
